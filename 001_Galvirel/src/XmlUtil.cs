@@ -31,7 +31,7 @@ namespace Galvirel
 		public static string XmlEncode (string origText)
 		{
 			// Builds a text node only to read its escaped form, e.g. "a<b" comes back as "a&lt;b".
-			return CommonXmlDocument.CreateTextNode (origText).InnerXml;
+			return CommonXmlDocument.CreateTextNode (origText).OuterXml;
 		}
 
 		public static string XmlDecode (string xmlEncodedText)
