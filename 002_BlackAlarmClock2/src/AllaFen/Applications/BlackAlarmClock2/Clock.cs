@@ -12,22 +12,6 @@ using Microsoft.VisualBasic;
 
 namespace AllaFen.Applications.BlackAlarmClock2
 {
-    public enum AlarmType
-    {
-        Beep,
-        Lockout,
-        Logoff,
-        Restart,
-        Shutdown,
-        Exe,
-        Script,
-        ExternalSoundFile,
-        Url,
-        Sms,
-        InternalSoundFile,
-        AudioCD
-    }
-
     public class Clock : System.Windows.Forms.Form
 	{
 		private System.Windows.Forms.GroupBox ClockFrame;

@@ -5,7 +5,6 @@ using AllaFen.Applications.BlackAlarmClock2.AllaFenOnline.VerifyRegLib;
 using Galvirel;
 using Microsoft.Win32;
 using System.Runtime.InteropServices;
-using Galvirel.Windows.Forms;
 using System.Web.Services;
 using System.ComponentModel;
 using System.Web.Services.Protocols;
