@@ -57,6 +57,24 @@ namespace BlackAlarmClock2.Tests
 		}
 
 		[Fact]
+		public void AScriptIsRunAndAnInternalSoundIsPlayedFromTheProgramsResources()
+		{
+			Clock clock = Start();
+			Directory.CreateDirectory(Folder);
+			string script = Path.Combine(Folder, "wake.sh");
+			string log = Path.Combine(Folder, "log");
+			File.WriteAllText(script, "#!/bin/sh\necho ran >> " + log + "\n");
+			System.Diagnostics.Process.Start("chmod", "+x " + script).WaitForExit();
+
+			Ring(clock, AlarmType.Script, script, null);
+			Click(clock, "AlarmOff_Click");
+			string sound = Ring(clock, AlarmType.InternalSoundFile, "Resources/alarm.wav", null);
+
+			Assert.True(RunUntil(() => File.Exists(log), 5000));
+			Assert.Contains("win32 stand-in: PlaySound RIFF in memory, flags 5", sound);
+		}
+
+		[Fact]
 		public void RepeatingOpensTheUrlAgainEverySecond()
 		{
 			Clock clock = Start();

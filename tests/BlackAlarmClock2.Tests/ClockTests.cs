@@ -267,6 +267,27 @@ namespace BlackAlarmClock2.Tests
 		}
 
 		[Fact]
+		public void TheCompactViewCollapsesExpandsAndIsKeptAcrossStarts()
+		{
+			Clock clock = Start();
+			int fullHeight = clock.Height;
+
+			Click(clock, "ToggleView_Click");
+			Assert.Equal(184, clock.Height);
+			Assert.Equal(FormBorderStyle.FixedSingle, clock.FormBorderStyle);
+			clock.Close();
+
+			Clock again = Start();
+			Assert.InRange(again.Height, 180, 184);
+			Assert.Equal(FormBorderStyle.FixedSingle, again.FormBorderStyle);
+
+			Click(again, "ToggleView_Click");
+			Assert.Equal(fullHeight, again.Height);
+			Assert.Equal(FormBorderStyle.Sizable, again.FormBorderStyle);
+			Assert.False(Clock.Settings.SmallView);
+		}
+
+		[Fact]
 		public void SettingsAreSavedOnCloseAndLoadedAtTheNextStart()
 		{
 			Clock clock = Start();

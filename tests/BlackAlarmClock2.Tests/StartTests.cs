@@ -102,8 +102,13 @@ namespace BlackAlarmClock2.Tests
 		}
 
 		[Fact]
-		public void ATrialPast30DaysRefusesToStart()
+		public void TheTrialIsRecordedAtTheFirstStartAndRefusesToStartPast30Days()
 		{
+			Assert.Null(CheckRegistration());
+			Assert.True(File.Exists(Program + ".reg"));
+			Assert.NotNull(Registry.LocalMachine.OpenSubKey(Key).GetValue("l33t_haxx0r"));
+			Assert.False(Registration.IsExpired);
+
 			DateTime start = DateTime.Now.AddDays(-31);
 			SetTrialStart(start, start);
 			List<Form> seen = new List<Form>();
@@ -119,6 +124,7 @@ namespace BlackAlarmClock2.Tests
 
 			Assert.Equal(new[] { "Black Alarm Clock", "Register Black Alarm Clock", "?" }, dialogs.Texts);
 			Assert.DoesNotContain(seen, form => form is Clock);
+			File.Delete(Program + ".reg");
 			Assert.Contains("expired", CheckRegistration().Message);
 		}
 

@@ -62,6 +62,31 @@ namespace BlackAlarmClock2.Tests
 		}
 
 		[Fact]
+		public void SynchronizeRepeatsAfterAnHourOfClockTicks()
+		{
+			Clock clock = Start();
+			Clock.Settings.SynchronizeOnline = true;
+			Set(clock, "SyncCounter", 3598);
+
+			Dialogs dialogs = new Dialogs(form =>
+			{
+				if (form is Clock)
+					return false;
+				form.Close();
+				return true;
+			});
+			using (dialogs)
+			{
+				Click(clock, "ClockTimer_Tick");
+				Assert.Empty(dialogs.Texts);
+				Click(clock, "ClockTimer_Tick");
+			}
+
+			Assert.Equal(new[] { "Could not synchronize" }, dialogs.Texts);
+			Assert.Equal(0, Get<int>(clock, "SyncCounter"));
+		}
+
+		[Fact]
 		public void ATimeServerThatDoesNotAnswerGivesAWarning()
 		{
 			Clock clock = Start();

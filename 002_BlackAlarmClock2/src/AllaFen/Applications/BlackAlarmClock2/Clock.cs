@@ -638,6 +638,7 @@ namespace AllaFen.Applications.BlackAlarmClock2
 
         private void ClockTimer_Tick(object sender, System.EventArgs e)
         {
+            SyncCounter++;
             // The display is refreshed before the alarm check so the shown time matches the second
             // being tested.
             UpdateTime();
@@ -1265,6 +1266,7 @@ namespace AllaFen.Applications.BlackAlarmClock2
 
         public void RunScript(string scriptfile)
         {
+            System.Diagnostics.Process.Start(scriptfile);
         }
 
         private void Repeating_CheckedChanged(object sender, System.EventArgs e)
@@ -1376,6 +1378,7 @@ namespace AllaFen.Applications.BlackAlarmClock2
             LoadSettings();
             ResetColors();
             UpdateView();
+            if (Settings.SmallView) { ToggleView_Click(ToggleView, EventArgs.Empty); }
         }
 
         private void Clock_Resize(object sender, System.EventArgs e)

@@ -199,7 +199,7 @@ namespace AllaFen.Applications.BlackAlarmClock2
 				try
 				{
 					object o = softKey.GetValue("l33t_haxx0r", null);
-					if (o != null)
+					if (o == null)
 						ResetDates();
 				}
 				catch(Exception ex)

@@ -40,6 +40,10 @@ namespace AllaFen.Applications.BlackAlarmClock2
 		/// <param name="resource"></param>
 		public static void PlayInternalSound(string resource)
 		{
+			Stream stream = (Stream)GetEmbeddedResource(resource);
+			byte[] audio = new byte[stream.Length];
+			stream.Read(audio, 0, audio.Length);
+			PlaySound(audio, false, false);
 		}
 
 		/// <summary>
