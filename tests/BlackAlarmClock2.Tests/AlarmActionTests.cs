@@ -21,6 +21,21 @@ namespace BlackAlarmClock2.Tests
 			return StdErr.Capture(() => Click(clock, "lblAlarm_Click"), awaited);
 		}
 
+		/// <summary>A shell script in the test's folder that appends the line given to Log.</summary>
+		string Script(string name, string line)
+		{
+			Directory.CreateDirectory(Folder);
+			string script = Path.Combine(Folder, name);
+			File.WriteAllText(script, "#!/bin/sh\necho " + line + " >> " + Log + "\n");
+			System.Diagnostics.Process.Start("chmod", "+x " + script).WaitForExit();
+			return script;
+		}
+
+		string Log
+		{
+			get { return Path.Combine(Folder, "log"); }
+		}
+
 		[Fact]
 		public void MediaFilesAndAudioCdsPlayThroughTheMediaPlayer()
 		{
@@ -39,11 +54,7 @@ namespace BlackAlarmClock2.Tests
 		public void AProgramIsStartedOnceWithItsOwnPathAsArgument()
 		{
 			Clock clock = Start();
-			Directory.CreateDirectory(Folder);
-			string program = Path.Combine(Folder, "wake");
-			string log = Path.Combine(Folder, "log");
-			File.WriteAllText(program, "#!/bin/sh\necho \"$@\" >> " + log + "\n");
-			System.Diagnostics.Process.Start("chmod", "+x " + program).WaitForExit();
+			string program = Script("wake", "\"$@\"");
 			Clock.Settings.BuzzType = AlarmType.Exe;
 			Clock.Settings.AlarmResource = program;
 			Clock.Settings.Repeating = true;
@@ -51,26 +62,22 @@ namespace BlackAlarmClock2.Tests
 			Click(clock, "lblAlarm_Click");
 			clock.BuzzTick();
 
-			Assert.True(RunUntil(() => File.Exists(log), 5000));
+			Assert.True(RunUntil(() => File.Exists(Log), 5000));
 			RunUntil(() => false, 500);
-			Assert.Equal(new[] { program }, File.ReadAllLines(log));
+			Assert.Equal(new[] { program }, File.ReadAllLines(Log));
 		}
 
 		[Fact]
 		public void AScriptIsRunAndAnInternalSoundIsPlayedFromTheProgramsResources()
 		{
 			Clock clock = Start();
-			Directory.CreateDirectory(Folder);
-			string script = Path.Combine(Folder, "wake.sh");
-			string log = Path.Combine(Folder, "log");
-			File.WriteAllText(script, "#!/bin/sh\necho ran >> " + log + "\n");
-			System.Diagnostics.Process.Start("chmod", "+x " + script).WaitForExit();
+			string script = Script("wake.sh", "ran");
 
 			Ring(clock, AlarmType.Script, script, null);
 			Click(clock, "AlarmOff_Click");
 			string sound = Ring(clock, AlarmType.InternalSoundFile, "Resources/alarm.wav", null);
 
-			Assert.True(RunUntil(() => File.Exists(log), 5000));
+			Assert.True(RunUntil(() => File.Exists(Log), 5000));
 			Assert.Contains("win32 stand-in: PlaySound RIFF in memory, flags 5", sound);
 		}
 

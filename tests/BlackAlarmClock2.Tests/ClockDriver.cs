@@ -100,6 +100,18 @@ namespace BlackAlarmClock2.Tests
 			timer.Start();
 		}
 
+		/// <summary>Closes every window shown but the clock's, as a user dismisses a message.</summary>
+		public static Dialogs Dismissing()
+		{
+			return new Dialogs(form =>
+			{
+				if (form is Clock)
+					return false;
+				form.Close();
+				return true;
+			});
+		}
+
 		public static void ClickButton(Control owner, string text)
 		{
 			foreach (Control c in owner.Controls)

@@ -68,13 +68,7 @@ namespace BlackAlarmClock2.Tests
 			Clock.Settings.SynchronizeOnline = true;
 			Set(clock, "SyncCounter", 3598);
 
-			Dialogs dialogs = new Dialogs(form =>
-			{
-				if (form is Clock)
-					return false;
-				form.Close();
-				return true;
-			});
+			Dialogs dialogs = Dialogs.Dismissing();
 			using (dialogs)
 			{
 				Click(clock, "ClockTimer_Tick");
@@ -91,13 +85,7 @@ namespace BlackAlarmClock2.Tests
 		{
 			Clock clock = Start();
 
-			Dialogs dialogs = new Dialogs(form =>
-			{
-				if (form is Clock)
-					return false;
-				form.Close();
-				return true;
-			});
+			Dialogs dialogs = Dialogs.Dismissing();
 			using (dialogs)
 				Get<CheckBox>(clock, "chkSyncNet").Checked = true;
 
