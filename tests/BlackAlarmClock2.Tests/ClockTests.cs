@@ -112,8 +112,10 @@ namespace BlackAlarmClock2.Tests
 			Click(clock, "cmdArm_Click");
 			clock.Visible = false;
 
-			Clock.Settings.AlarmDateTime = DateTime.Now.AddSeconds(2);
-			Assert.True(RunUntil(() => Clock.Settings.Buzzing, 5000));
+			// The clock's tick in the alarm's second.
+			Clock.Settings.AlarmDateTime = DateTime.Now;
+			Click(clock, "ClockTimer_Tick");
+			Assert.True(Clock.Settings.Buzzing);
 			Assert.True(clock.Visible);
 			Assert.True(alarmOff.Enabled);
 			Color first = alarmOff.BackColor;
@@ -125,8 +127,9 @@ namespace BlackAlarmClock2.Tests
 			Assert.False(alarmOff.Enabled);
 
 			Clock.Settings.SpecifyDate = true;
-			Clock.Settings.AlarmDateTime = DateTime.Now.AddSeconds(2);
-			Assert.True(RunUntil(() => Clock.Settings.Buzzing, 5000));
+			Clock.Settings.AlarmDateTime = DateTime.Now;
+			Click(clock, "ClockTimer_Tick");
+			Assert.True(Clock.Settings.Buzzing);
 			Click(clock, "mnuStopAlarm_Click");
 			Assert.False(Clock.Settings.Buzzing);
 		}
@@ -135,9 +138,10 @@ namespace BlackAlarmClock2.Tests
 		public void ADisarmedDailyAlarmDoesNotRing()
 		{
 			Clock clock = Start();
-			Clock.Settings.AlarmDateTime = DateTime.Now.AddSeconds(1);
+			Clock.Settings.AlarmDateTime = DateTime.Now;
 
-			Assert.False(RunUntil(() => Clock.Settings.Buzzing, 3000));
+			Click(clock, "ClockTimer_Tick");
+			Assert.False(Clock.Settings.Buzzing);
 			Assert.False(Get<Button>(clock, "AlarmOff").Enabled);
 		}
 
