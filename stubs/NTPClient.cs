@@ -16,10 +16,6 @@ namespace TimeSync
 		private static readonly DateTime Epoch = new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 		private string host;
 
-		// The server's transmit time, in UTC, of the last answer, and how far this clock is behind it.
-		private DateTime TransmitTimestamp;
-		private TimeSpan LocalClockOffset;
-
 		public NTPClient(string host)
 		{
 			string setting = Environment.GetEnvironmentVariable("NTP_SERVER");
@@ -31,6 +27,9 @@ namespace TimeSync
 			byte[] request = new byte[48];
 			// Leap indicator 0, version 3, mode 3 (client).
 			request[0] = 0x1B;
+			// The server's transmit time, in UTC, and how far this clock is behind it.
+			DateTime transmitted;
+			TimeSpan offset;
 			UdpClient udp = new UdpClient();
 			try
 			{
@@ -44,15 +43,15 @@ namespace TimeSync
 				if (answer.Length < 48 || (answer[0] & 0x07) != 4)
 					throw new Exception("The time server " + host + " gave no valid answer.");
 				DateTime serverReceived = ReadTimestamp(answer, 32);
-				TransmitTimestamp = ReadTimestamp(answer, 40);
-				LocalClockOffset = TimeSpan.FromTicks(((serverReceived - sent) + (TransmitTimestamp - received)).Ticks / 2);
+				transmitted = ReadTimestamp(answer, 40);
+				offset = TimeSpan.FromTicks(((serverReceived - sent) + (transmitted - received)).Ticks / 2);
 			}
 			finally
 			{
 				udp.Close();
 			}
 			if (updateSystemTime)
-				Console.Error.WriteLine("NTP client stand-in: " + host + " says " + TransmitTimestamp.ToString("o") + "; would move this clock by " + LocalClockOffset.TotalSeconds + " s");
+				Console.Error.WriteLine("NTP client stand-in: " + host + " says " + transmitted.ToString("o") + "; would move this clock by " + offset.TotalSeconds + " s");
 		}
 
 		private static DateTime ReadTimestamp(byte[] data, int offset)
