@@ -91,12 +91,13 @@ namespace Galvirel
 		/// <returns>The extension, with a dot (e.g. ".txt")</returns>
 		public static string GetFileExtension(string filename)
 		{
-			// A name without a dot throws ArgumentOutOfRangeException here, because LastIndexOf
-			// returns -1; the two-argument overload returns "" instead.
+			// A name without a dot has no extension.
+			if (filename.LastIndexOf(".") == -1)
+				return "";
 			string ext = filename.Substring(filename.LastIndexOf("."));
-			// This returns "" only when the last dot lies before both the last backslash and the
-			// last forward slash.
-			if (filename.LastIndexOf(".") < filename.LastIndexOf("\\") && filename.LastIndexOf(".") < filename.LastIndexOf("/"))
+			// This returns "" when the last dot lies in a folder name, before the last backslash
+			// or the last forward slash.
+			if (filename.LastIndexOf(".") < filename.LastIndexOf("\\") || filename.LastIndexOf(".") < filename.LastIndexOf("/"))
 				return "";
 			return ext;
 		}
@@ -107,7 +108,7 @@ namespace Galvirel
 			try
 			{
 				string ext = filename.Substring(filename.LastIndexOf("."));
-				if (filename.LastIndexOf(".") < filename.LastIndexOf("\\") && filename.LastIndexOf(".") < filename.LastIndexOf("/"))
+				if (filename.LastIndexOf(".") < filename.LastIndexOf("\\") || filename.LastIndexOf(".") < filename.LastIndexOf("/"))
 					return "";
 				// Only the leading dot is dropped: ".txt" becomes "txt".
 				if (excludeDot && ext.IndexOf(".") == 0) ext = ext.Substring(1, ext.Length - 1);
@@ -204,7 +205,7 @@ namespace Galvirel
             {
                 // Without a separator, LastIndexOf gives -1, so +1 returns the whole string.
                 string returnStr = path.Substring( path.LastIndexOf( "\\" ) + 1 );
-                if ( System.IO.File.Exists( returnStr ) ) return( returnStr );
+                if ( System.IO.File.Exists( path ) ) return( returnStr );
                 return ( "" );
             }
             else
@@ -345,26 +346,21 @@ namespace Galvirel
 										int minutes = int.Parse(tz.Substring(3,2));
 
 										/* A time zone of -0530 tells you that your time is 5.5 hours BEHIND UTC.
-										System time is correct with reflection to timezone as well as DST.
 										Therefore, the UTC time corresponding to the local time YOU REPORTED is found
-										by subtracting 5.5 hours from the reported time, then making the appropriate 
-										server time adjustments.  Ugh. */
+										by adding 5.5 hours to the reported time. */
 
 										if (tz.Substring(0,1) == "-")
 										{
-											// The result is the parsed time plus the signed zone
-											// minus the machine's current offset. With 10:00, zone
-											// -0530 and a machine at +0100: 10:00 - 6h - 30min =
-											// 03:30. For a negative machine offset,
-											// SysDTOffset.Hours and Minutes are both negative,
-											// since TimeSpan components share the sign.
-											returnDate = returnDate.AddHours( (hours * -1) - SysDTOffset.Hours);
-											returnDate = returnDate.AddMinutes( (minutes * -1) - SysDTOffset.Minutes);
+											// The result is the parsed time less the signed zone,
+											// in UTC like the other attempts: 10:00 at zone -0530
+											// gives 15:30.
+											returnDate = returnDate.AddHours( hours );
+											returnDate = returnDate.AddMinutes( minutes );
 										}
 										else
 										{
-											returnDate = returnDate.AddHours( (hours) - SysDTOffset.Hours);
-											returnDate = returnDate.AddMinutes( (minutes ) - SysDTOffset.Minutes);
+											returnDate = returnDate.AddHours( hours * -1 );
+											returnDate = returnDate.AddMinutes( minutes * -1 );
 										}
 									}
 									catch { }
@@ -531,8 +527,9 @@ namespace Galvirel
 				}
 			}
 			// With no match, the machine's current offset is built from TimeSpan text, e.g.
-			// -05:00:00 loses its colons and is cut to -0500.
-			return (System.TimeZone.CurrentTimeZone.GetUtcOffset(System.DateTime.Now).ToString().Replace(":", "").Substring(0,5));
+			// -05:00:00 loses its colons and is cut to -0500; 05:30:00 gets a plus sign, +0530.
+			string offset = System.TimeZone.CurrentTimeZone.GetUtcOffset(System.DateTime.Now).ToString().Replace(":", "");
+			return ((offset.StartsWith("-") ? offset : "+" + offset).Substring(0,5));
 		}
 
 		/// <summary>

@@ -77,6 +77,23 @@ namespace Galvirel.Tests
 		}
 
 		[Fact]
+		public void AStoredNumberThatIsEmptyBadOrNegativeLeavesTheFieldAtZero()
+		{
+			DescribedStringCollection dsc = new DescribedStringCollection();
+			dsc.Add("Retries", "", "int");
+			dsc.Add("Offset", "-3", "integer");
+			dsc.Add("Volume", "loud", "decimal");
+			dsc.Add("User", "guest", "text");
+
+			NameValueCollection values = Panel(dsc).Values;
+
+			Assert.Equal("0", values["Retries"]);
+			Assert.Equal("0", values["Offset"]);
+			Assert.Equal(0m, decimal.Parse(values["Volume"]));
+			Assert.Equal("guest", values["User"]);
+		}
+
+		[Fact]
 		public void WithoutACollectionValuesIsEmptyAndCannotBeSet()
 		{
 			DescribedStringCollectionControl panel = new DescribedStringCollectionControl();

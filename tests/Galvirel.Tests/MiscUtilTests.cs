@@ -44,16 +44,28 @@ namespace Galvirel.Tests
 			Assert.Equal(".txt", MiscUtil.GetFileExtension(@"C:\dir\a.b\file.txt"));
 			Assert.Equal("txt", MiscUtil.GetFileExtension("/dir/file.txt", true));
 			Assert.Equal("", MiscUtil.GetFileExtension(@"C:\a.b/c\file"));
+			Assert.Equal("", MiscUtil.GetFileExtension(@"C:\my.folder\file"));
+			Assert.Equal("", MiscUtil.GetFileExtension(@"C:\my.folder\file", true));
 			Assert.Equal(@"C:\a/b", MiscUtil.GetFileDir(@"C:\a/b\c.txt"));
 			Assert.Equal("file.txt", MiscUtil.GetFileDir("file.txt"));
 			Assert.Equal("c.txt", MiscUtil.GetFileName(@"C:\a/b\c.txt"));
 			Assert.Equal("", MiscUtil.GetFileName(@"C:\no\such-file.txt", true));
+
+			string file = Path.GetTempFileName();
+			try
+			{
+				Assert.Equal(Path.GetFileName(file), MiscUtil.GetFileName(file, true));
+			}
+			finally
+			{
+				File.Delete(file);
+			}
 		}
 
 		[Fact]
 		public void AFileNameWithoutADotHasNoExtension()
 		{
-			Assert.Throws<ArgumentOutOfRangeException>(() => MiscUtil.GetFileExtension("README"));
+			Assert.Equal("", MiscUtil.GetFileExtension("README"));
 			Assert.Equal("", MiscUtil.GetFileExtension("README", false));
 			Assert.Equal("", MiscUtil.GetFileExtension(null, true));
 		}
@@ -84,12 +96,9 @@ namespace Galvirel.Tests
 		}
 
 		[Fact]
-		public void ParseDateTimeAddsAnUnsignedOffsetLessTheMachinesAndGivesMinValueForNoDate()
+		public void ParseDateTimeTakesAnUnsignedOffsetAsAheadOfUtcAndGivesMinValueForNoDate()
 		{
-			TimeSpan machine = MiscUtil.SysDTOffset;
-			DateTime expected = new DateTime(2024, 3, 5, 10, 0, 0).AddHours(5 - machine.Hours).AddMinutes(30 - machine.Minutes);
-
-			Assert.Equal(expected, MiscUtil.ParseDateTime("Tue, 05 Mar 2024 10:00:00 0530"));
+			Assert.Equal(new DateTime(2024, 3, 5, 4, 30, 0), MiscUtil.ParseDateTime("Tue, 05 Mar 2024 10:00:00 0530"));
 			Assert.Equal(new DateTime(0), MiscUtil.ParseDateTime("no date at all"));
 		}
 
@@ -125,7 +134,8 @@ namespace Galvirel.Tests
 		[Fact]
 		public void AnUnknownZoneGivesTheMachinesOffset()
 		{
-			string machine = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now).ToString().Replace(":", "").Substring(0, 5);
+			TimeSpan offset = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now);
+			string machine = (offset < TimeSpan.Zero ? "-" : "+") + offset.Duration().ToString("hhmm");
 
 			Assert.Equal(machine, MiscUtil.TimeZoneToOffset("Pacific Daylight"));
 		}

@@ -41,6 +41,55 @@ namespace Galvirel.Tests
 		}
 
 		[Fact]
+		public void AResultHandlerThatThrowsIsNotToldThatTheMethodFailed()
+		{
+			AsyncCaller caller = AsyncCaller.ExecAsyncMethod(typeof(ThreadingTests).GetMethod("Twice"), null, false, 21);
+			int calls = 0;
+			caller.Result += delegate (object sender, AsyncCaller.AsyncCallResultEventArgs e)
+			{
+				if (++calls == 1)
+					throw new InvalidOperationException("handler");
+			};
+
+			caller.Thread.Start();
+
+			Assert.True(caller.Thread.Join(5000));
+			Assert.Equal(1, calls);
+		}
+
+		[Fact]
+		public void CallersMadeOnSeveralThreadsAtOnceAreAllRegistered()
+		{
+			Action nothing = delegate { };
+			Exception failed = null;
+			Thread[] makers = new Thread[4];
+			int before = AsyncCaller.Threads.Count;
+			for (int i = 0; i < makers.Length; i++)
+			{
+				makers[i] = new Thread(delegate ()
+				{
+					try
+					{
+						for (int n = 0; n < 1000; n++)
+							new AsyncCaller(nothing);
+					}
+					catch (Exception e)
+					{
+						failed = e;
+					}
+				});
+			}
+
+			foreach (Thread maker in makers)
+				maker.Start();
+			foreach (Thread maker in makers)
+				maker.Join();
+
+			Assert.Null(failed);
+			Assert.Equal(before + 4000, AsyncCaller.Threads.Count);
+		}
+
+		[Fact]
 		public void ADelegateThatThrowsRaisesTheExceptionAsItsResult()
 		{
 			Func<int> fail = Fail;

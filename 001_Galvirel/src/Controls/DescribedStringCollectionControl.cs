@@ -279,7 +279,9 @@ namespace Galvirel.Controls
 				// designer-added children below ctrlSeed survive.
 				for(int i = this.ControlPanel.Controls.Count-1;i>=ctrlSeed;i--)
 				{
+					Control removed = this.ControlPanel.Controls[i];
 					this.ControlPanel.Controls.RemoveAt(i);
+					removed.Dispose();
 				}
 			}
 			else
@@ -337,8 +339,8 @@ namespace Galvirel.Controls
 						if(!NameByValue)
 							((CheckBox)ctrl).Checked = MiscUtil.CBln(dsc[i].Value);
 						break;
-					// Whole-number fields range from 0 to 1,000,000,000. Negative values cannot be
-					// shown, and Parse throws on empty or non-numeric text.
+					// Whole-number fields range from 0 to 1,000,000,000. A value that does not parse,
+					// or that lies outside that range, leaves the field at 0, as setting Values does.
 					case "integer":
 					case "int":
 					case "number":
@@ -347,7 +349,15 @@ namespace Galvirel.Controls
 						((NumericUpDown)ctrl).Minimum = 0;
 						((NumericUpDown)ctrl).Maximum = 1000000000;
 						if(!NameByValue)
-							((NumericUpDown)ctrl).Value = Decimal.Parse(dsc[i].Value);
+						{
+							try
+							{
+								((NumericUpDown)ctrl).Value = Decimal.Parse(dsc[i].Value);
+							}
+							catch
+							{
+							}
+						}
 						break;
 					case "dec":
 					case "decimal":
@@ -357,7 +367,15 @@ namespace Galvirel.Controls
 						((NumericUpDown)ctrl).Increment = 1;
 						((NumericUpDown)ctrl).DecimalPlaces = 10;
 						if(!NameByValue)
-							((NumericUpDown)ctrl).Value = Decimal.Parse(dsc[i].Value);
+						{
+							try
+							{
+								((NumericUpDown)ctrl).Value = Decimal.Parse(dsc[i].Value);
+							}
+							catch
+							{
+							}
+						}
 						break;
 					default:
 						ctrl = new TextBox();

@@ -76,7 +76,8 @@ namespace Galvirel.Threading
 			this.target = target;
 			this.parameters = parameters;
 			thread = new Thread(new ThreadStart(this.__AsyncCall));
-			Threads.Add(thread);
+			lock(allthreads)
+				Threads.Add(thread);
 		}
 
 		public AsyncCaller(Delegate _delegate, params object[] parameters)
@@ -85,7 +86,8 @@ namespace Galvirel.Threading
 			this.target = _delegate.Target;
 			this.parameters = parameters;
 			thread = new Thread(new ThreadStart(this.__AsyncCall));
-			Threads.Add(thread);
+			lock(allthreads)
+				Threads.Add(thread);
 		}
 
 		/// <summary>
@@ -93,17 +95,21 @@ namespace Galvirel.Threading
 		/// </summary>
 		private void __AsyncCall()
 		{
+			bool returned = false;
 			try
 			{
 
 				// Runs on the worker thread, so Result handlers also run there and must marshal to
 				// the UI thread themselves.
 				object _result = Method.Invoke(Target, BindingFlags.InvokeMethod, null, parameters, System.Globalization.CultureInfo.CurrentCulture);
+				returned = true;
 				if(Result != null)
 					Result(this, new AsyncCallResultEventArgs(Method, Target, _result, false));
 			} catch (Exception e)
 			{
-				if(Result != null)
+				// Only the method's own exception is reported; one thrown by a Result handler is not
+				// reported to the handlers again as if the method had failed.
+				if(Result != null && !returned)
 					Result(this, new AsyncCallResultEventArgs(Method, Target, e, true));
 			}
 		}
