@@ -67,3 +67,9 @@ int PlaySound(const char *sound, void *module, int flags)
 		fprintf(stderr, "win32 stand-in: PlaySound %s, flags %d\n", sound, flags);
 	return 1;
 }
+
+int CloseHandle(void *handle)
+{
+	fprintf(stderr, "win32 stand-in: CloseHandle\n");
+	return 1;
+}

@@ -76,6 +76,8 @@ namespace AllaFen . Applications . BlackAlarmClock2 {
             internal static extern bool AdjustTokenPrivileges ( IntPtr htok , bool disall , ref TokPriv1Luid newst , int len , IntPtr prev , IntPtr relen ) ;
             [DllImport ( "user32.dll" , ExactSpelling = true , SetLastError = true )]
             internal static extern bool ExitWindowsEx ( int flg , int rea ) ;
+            [DllImport ( "kernel32.dll" , ExactSpelling = true )]
+            internal static extern bool CloseHandle ( IntPtr h ) ;
             internal const int SE_PRIVILEGE_ENABLED = 0x00000002 ;
             internal const int TOKEN_QUERY = 0x00000008 ;
             internal const int TOKEN_ADJUST_PRIVILEGES = 0x00000020 ;
@@ -95,6 +97,7 @@ namespace AllaFen . Applications . BlackAlarmClock2 {
                     // by the null host.
                     ok = LookupPrivilegeValue ( null , SE_SHUTDOWN_NAME , ref tp.Luid ) ;
                     ok = AdjustTokenPrivileges ( htok , false , ref tp , 0 , IntPtr.Zero , IntPtr.Zero ) ;
+                    CloseHandle ( htok ) ;
                     // Runs last, after the privilege has been enabled; the ExitMode value is
                     // passed straight through as the flag word.
                     ok = ExitWindowsEx ( flg , 0 ) ;

@@ -105,15 +105,16 @@ namespace BlackAlarmClock2.Tests
 		}
 
 		[Fact]
-		public void AnArmedAlarmRingsAtItsSecondAndBuzzesUntilStopped()
+		public void AnArmedAlarmRingsAtItsTimeAndBuzzesUntilStopped()
 		{
 			Clock clock = Start();
 			Button alarmOff = Get<Button>(clock, "AlarmOff");
 			Click(clock, "cmdArm_Click");
 			clock.Visible = false;
 
-			// The clock's tick in the alarm's second.
+			// The clock's first tick after the alarm's time comes a second late.
 			Clock.Settings.AlarmDateTime = DateTime.Now;
+			System.Threading.Thread.Sleep(1100);
 			Click(clock, "ClockTimer_Tick");
 			Assert.True(Clock.Settings.Buzzing);
 			Assert.True(clock.Visible);
@@ -135,7 +136,7 @@ namespace BlackAlarmClock2.Tests
 		}
 
 		[Fact]
-		public void ADisarmedDailyAlarmDoesNotRing()
+		public void ADisarmedAlarmDoesNotRing()
 		{
 			Clock clock = Start();
 			Clock.Settings.AlarmDateTime = DateTime.Now;
@@ -143,6 +144,11 @@ namespace BlackAlarmClock2.Tests
 			Click(clock, "ClockTimer_Tick");
 			Assert.False(Clock.Settings.Buzzing);
 			Assert.False(Get<Button>(clock, "AlarmOff").Enabled);
+
+			Clock.Settings.SpecifyDate = true;
+			Clock.Settings.AlarmDateTime = DateTime.Now;
+			Click(clock, "ClockTimer_Tick");
+			Assert.False(Clock.Settings.Buzzing);
 		}
 
 		[Fact]
@@ -246,6 +252,19 @@ namespace BlackAlarmClock2.Tests
 			Assert.True(display.Font.Italic);
 			Assert.Equal(Color.Red.ToArgb(), display.ForeColor.ToArgb());
 			Assert.Equal(Color.Navy.ToArgb(), clock.BackColor.ToArgb());
+
+			// A size that is not a number keeps the size in use; the rest is applied.
+			float alarmSize = Clock.Settings.AlarmSettingsFont.FontSize;
+			using (FontSettingsForm form = new FontSettingsForm())
+			{
+				Call(form, "FontSettingsForm_Load", null, EventArgs.Empty);
+				Get<ComboBox>(form, "cboAlarmFontSize").Text = "big";
+				Get<CheckBox>(form, "chkAlarmFontItalic").Checked = true;
+				Click(form, "cmdOK_Click");
+			}
+			Assert.Equal(alarmSize, Clock.Settings.AlarmSettingsFont.FontSize);
+			Assert.True(Clock.Settings.AlarmSettingsFont.FontItalic);
+			Assert.Equal(28F, Clock.Settings.MainClockFont.FontSize);
 		}
 
 		[Fact]

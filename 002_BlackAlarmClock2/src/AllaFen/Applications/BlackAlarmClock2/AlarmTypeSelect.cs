@@ -497,9 +497,9 @@ namespace AllaFen.Applications.BlackAlarmClock2
 
         private void MediaPlayer_PlayStateChange(object sender, AxWMPLib._WMPOCXEvents_PlayStateChangeEvent e)
         {
-            // Only state 9 relabels the button to "Stop" and only state 1 relabels it back to
-            // "Test". Every other state leaves the caption as it is.
-            if (e.newState == 9)
+            // Only state 3 (playing) relabels the button to "Stop" and only state 1 (stopped)
+            // relabels it back to "Test". Every other state leaves the caption as it is.
+            if (e.newState == 3)
             {
                 cmdTestSndFile.Text = "Stop";
             }

@@ -49,6 +49,8 @@ namespace AllaFen.Applications.BlackAlarmClock2
         private System.Windows.Forms.MenuItem mnuArmAlarm;
         private System.Windows.Forms.CheckBox chkSyncNet;
         private int SyncCounter=3600;
+        // The time of the previous alarm check; an alarm falls due once its time lies after it.
+        private DateTime LastAlarmCheck = DateTime.Now;
 
 		internal string SettingsFilePath;
         private bool Buzzed = false;
@@ -584,54 +586,37 @@ namespace AllaFen.Applications.BlackAlarmClock2
         }
 
         /// <summary>
-        /// Check to see if the current time is equal to the alarm time
+        /// Check to see if the alarm time has come since the previous check
         /// </summary>
         private void CheckAlarmTime()
         {
-            // The alarm only fires if a one-second timer tick lands in the exact matching second.
-            // A tick that skips a second, for example under load, misses the alarm for that day.
+            // The alarm fires on the first tick at or after its time, so a tick that skips a
+            // second, for example under load, does not miss it.
             DateTime dtm = DateTime.Now;
-            // In date mode the year is ignored: it matches on the same day of the year or the same
-            // month and day. For example, an alarm set for 5 March matches 5 March of any year.
+            DateTime last = LastAlarmCheck;
+            LastAlarmCheck = dtm;
+            // In date mode the alarm falls on its own date and time, year included.
             if (Settings.SpecifyDate)
             {
-                //check the date
-                if (dtm.DayOfYear == Settings.AlarmDateTime.DayOfYear ||
-                    dtm.Month == Settings.AlarmDateTime.Month && dtm.Day == Settings.AlarmDateTime.Day)
+                //check the date and time
+                if (last < Settings.AlarmDateTime && Settings.AlarmDateTime <= dtm)
                 {
-                    //check the time
-                    if (dtm.Hour == Settings.AlarmDateTime.Hour)
-                    {
-                        //check minute
-                        if (dtm.Minute == Settings.AlarmDateTime.Minute)
-                        {
-                            //check seconds
-                            if (dtm.Second == Settings.AlarmDateTime.Second)
-                            {
-                                // Unlike daily mode, this branch sets Buzzing without consulting
-                                // Armed. UpdateView disarms a date alarm whose time has passed.
-                                Settings.Buzzing = true;
-                            }
-                        }
-                    }
+                    // As in daily mode, a disarmed alarm writes false here. UpdateView disarms a
+                    // date alarm whose time has passed.
+                    Settings.Buzzing = Settings.Armed;
                 }
             }
             else
             {
-                //check the time
-                if (dtm.Hour == Settings.AlarmDateTime.Hour)
+                //check the time: its latest occurrence, today or yesterday
+                DateTime alarm = dtm.Date + Settings.AlarmDateTime.TimeOfDay;
+                if (alarm > dtm)
+                    alarm = alarm.AddDays(-1);
+                if (last < alarm)
                 {
-                    //check minute
-                    if (dtm.Minute == Settings.AlarmDateTime.Minute)
-                    {
-                        //check seconds
-                        if (dtm.Second == Settings.AlarmDateTime.Second)
-                        {
-                            // In daily mode a disarmed alarm writes false here, so the matching
-                            // second clears Buzzing rather than starting it.
-                            Settings.Buzzing = Settings.Armed;
-                        }
-                    }
+                    // In daily mode a disarmed alarm writes false here, so the alarm's time
+                    // clears Buzzing rather than starting it.
+                    Settings.Buzzing = Settings.Armed;
                 }
             }
         }
@@ -1288,12 +1273,14 @@ namespace AllaFen.Applications.BlackAlarmClock2
             if (File.Exists(SettingsFilePath))
             {
                 XmlSerializer ser1 = new XmlSerializer(typeof(AlarmSettings), @"AllaFen.Applications.BlackAlarmClock2");
-                FileStream fs1 = new FileStream(SettingsFilePath, FileMode.Open);
-                Settings = (AlarmSettings)ser1.Deserialize(fs1);
-                // XmlSerializer builds the object without the owner, so the back-reference has to
-                // be attached after deserializing.
-                Settings.SetOwner(this);
-                fs1.Close();
+                using (FileStream fs1 = new FileStream(SettingsFilePath, FileMode.Open))
+                {
+                    Settings = (AlarmSettings)ser1.Deserialize(fs1);
+                    // XmlSerializer builds the object without the owner, so the back-reference has
+                    // to be attached after deserializing.
+                    Settings.SetOwner(this);
+                    fs1.Close();
+                }
             }
             else
             {

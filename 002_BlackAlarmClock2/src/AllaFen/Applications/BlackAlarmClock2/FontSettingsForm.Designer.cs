@@ -563,13 +563,14 @@ namespace AllaFen.Applications.BlackAlarmClock2
 
     private void ShowColorDialog(PictureBox s)
     {
-      ColorDialog dlg = new ColorDialog();
+      using (ColorDialog dlg = new ColorDialog())
+      {
+        dlg.Color = s.BackColor;
+        if (dlg.ShowDialog(this) == DialogResult.Cancel)
+          return; // don't change button colors
 
-      dlg.Color = s.BackColor;
-      if (dlg.ShowDialog(this) == DialogResult.Cancel)
-        return; // don't change button colors
-
-      s.BackColor = dlg.Color;
+        s.BackColor = dlg.Color;
+      }
     }
 
     private void AlarmColorDim_Click(object sender, System.EventArgs e)
@@ -609,22 +610,24 @@ namespace AllaFen.Applications.BlackAlarmClock2
       FontSettings f2 = settings.AlarmSettingsFont;
       FontSettings f3 = settings.MiscDisplayFont;
       FontSettings f4 = settings.MiscDisplayFont2;
+      // A size that is not a number keeps the size in use.
+      float size;
 
       f1.FontName = cboClockFont.Text;
-      f1.FontSize = float.Parse(cboClockFontSize.Text);
+      f1.FontSize = float.TryParse(cboClockFontSize.Text, out size) ? size : f1.FontSize;
       f1.FontBold = chkClockFontBold.Checked;
       f1.FontItalic = chkClockFontItalic.Checked;
       f1.BrightColor = ClockColor.BackColor;
 
       f2.FontName = cboAlarmFont.Text;
-      f2.FontSize = float.Parse(cboAlarmFontSize.Text);
+      f2.FontSize = float.TryParse(cboAlarmFontSize.Text, out size) ? size : f2.FontSize;
       f2.FontBold = chkAlarmFontBold.Checked;
       f2.FontItalic = chkAlarmFontItalic.Checked;
       f2.DimColor = AlarmColorDim.BackColor;
       f2.BrightColor = AlarmColorBright.BackColor;
 
       f3.FontName = cboMiscFont.Text;
-      f3.FontSize = float.Parse(cboMiscFontSize.Text);
+      f3.FontSize = float.TryParse(cboMiscFontSize.Text, out size) ? size : f3.FontSize;
       f3.FontBold = chkMiscFontBold.Checked;
       f3.FontItalic = chkMiscFontItalic.Checked;
       f3.DimColor = MiscColorDim.BackColor;

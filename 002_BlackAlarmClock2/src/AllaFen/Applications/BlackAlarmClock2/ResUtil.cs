@@ -83,9 +83,13 @@ namespace AllaFen.Applications.BlackAlarmClock2
 				uFlags += 0x0008;
 			if (bNoStop)
 				uFlags += 0x0010;
+			// An asynchronous sound is read from memory after the call returns, so the array stays
+			// pinned until the next sound has replaced it.
+			GCHandle previous = playing;
+			playing = GCHandle.Alloc(audio, GCHandleType.Pinned);
 			try
 			{
-				return PlaySound(audio,IntPtr.Zero,uFlags);
+				return PlaySound(playing.AddrOfPinnedObject(),IntPtr.Zero,uFlags);
 			}
 			catch (Exception ex)
 			{
@@ -94,10 +98,17 @@ namespace AllaFen.Applications.BlackAlarmClock2
 				else
 					return 0;
 			}
+			finally
+			{
+				if (previous.IsAllocated)
+					previous.Free();
+			}
 		}
 
+		private static GCHandle playing;
+
 		[DllImport("winmm.dll")]
-		private static extern int PlaySound(byte[] pszSound,
+		private static extern int PlaySound(IntPtr pszSound,
 			IntPtr hMod, int fdwSound);
 
 		/// <summary>
@@ -221,15 +232,17 @@ namespace AllaFen.Applications.BlackAlarmClock2
 					case "txt":
 					case "htm":
 					case "html":
-						StreamReader sr = new StreamReader(stream);
-						return sr.ReadToEnd();
+						using (StreamReader sr = new StreamReader(stream))
+							return sr.ReadToEnd();
 					case "xml":
 					case "config":
-						StreamReader reader = new StreamReader(stream);
-						XmlDocument xml = new XmlDocument();
-						xml.LoadXml(
-							reader.ReadToEnd());
-						return xml;
+						using (StreamReader reader = new StreamReader(stream))
+						{
+							XmlDocument xml = new XmlDocument();
+							xml.LoadXml(
+								reader.ReadToEnd());
+							return xml;
+						}
 					case "ico":
 						return new Icon(stream);
 					case "bmp":
