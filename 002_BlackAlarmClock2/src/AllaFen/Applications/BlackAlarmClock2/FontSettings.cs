@@ -58,13 +58,13 @@ namespace AllaFen . Applications . BlackAlarmClock2
 			set {
 				// Reads the other flag before writing so that changing bold keeps italic, and
 				// changing italic keeps bold.
-				bool FontIsBold = this.FontItalic ;
+				bool FontIsItalic = this.FontItalic ;
 				if ( value == true ) {
-					if ( FontIsBold == true ) this.FontStyle = FontStyle.Bold | FontStyle.Italic ;
+					if ( FontIsItalic == true ) this.FontStyle = FontStyle.Bold | FontStyle.Italic ;
 					else this.FontStyle = FontStyle.Bold ;
 				}
 				else {
-					if ( FontIsBold == true ) this.FontStyle = FontStyle.Italic ;
+					if ( FontIsItalic == true ) this.FontStyle = FontStyle.Italic ;
 					else this.FontStyle = FontStyle.Regular ;
 				}
 			}
