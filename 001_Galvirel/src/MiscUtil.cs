@@ -294,9 +294,7 @@ namespace Galvirel
 
 						usCulture = new System.Globalization.CultureInfo("en-US", false);
 						
-						// This is a placeholder only; both branches below either assign or throw
-						// to the outer catch.
-						DateTime returnDate = DateTime.Now;
+						DateTime returnDate;
 						//first try exact
 						try 
 						{
@@ -328,7 +326,7 @@ namespace Galvirel
 								{
 									try
 									{
-										int i = int.Parse(tz.Substring(0,1));
+										int.Parse(tz.Substring(0,1));
 										tz = "+" + tz; //if we haven't errrored on the parse, then we have a positive integer with no negative or positive sign specified
 									}
 									catch {}

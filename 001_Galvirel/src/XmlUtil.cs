@@ -39,8 +39,7 @@ namespace Galvirel
 			// The text is wrapped in a root element, so it must be a well-formed XML fragment or
 			// LoadXml throws XmlException.
 			CommonXmlDocument.LoadXml ("<str>" + xmlEncodedText + "</str>");
-			string result = CommonXmlDocument.SelectSingleNode("/str").InnerText;
-			return result;
+			return CommonXmlDocument.SelectSingleNode("/str").InnerText;
 		}
 		
 		public static string GetXmlAttribute (XmlNode xnode, string name)

@@ -298,7 +298,7 @@ namespace Galvirel.Collections
 			/// <param name="mappings"><see cref="DescribedStringCollection"/></param>
 			public DescribedStringEnumerator(DescribedStringCollection mappings)
 			{
-				this.temp = (IEnumerable)(mappings);
+				this.temp = mappings;
 				this.baseEnumerator = temp.GetEnumerator();
 			}
 

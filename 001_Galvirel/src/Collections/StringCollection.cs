@@ -134,7 +134,7 @@ namespace Galvirel.Collections
             /// <summary>Creates new instance of StringEnumerator</summary>
 			public StringEnumerator(StringCollection mappings)
 			{
-				this.temp = ((System.Collections.IEnumerable)(mappings));
+				this.temp = mappings;
 				// This wraps the list's own enumerator, so changing the collection during
 				// enumeration makes the next MoveNext throw InvalidOperationException.
 				this.baseEnumerator = temp.GetEnumerator();

@@ -169,8 +169,7 @@ namespace Galvirel.Controls
 							svalue = ((TextBox)ControlPanel.Controls[ci]).Text;
 							break;
 						case "password":
-							string s = ((TextBox)ControlPanel.Controls[ci]).Text;
-							svalue = s;
+							svalue = ((TextBox)ControlPanel.Controls[ci]).Text;
 							break;
 						case "bool":
 						case "boolean":
@@ -223,8 +222,7 @@ namespace Galvirel.Controls
 							((TextBox)ControlPanel.Controls[ci]).Text = nc[i];
 							break;
 						case "password":
-							string s = nc[i];
-							((TextBox)ControlPanel.Controls[ci]).Text = s;
+							((TextBox)ControlPanel.Controls[ci]).Text = nc[i];
 							break;
 						case "bool":
 						case "boolean":
@@ -325,10 +323,7 @@ namespace Galvirel.Controls
 						ctrl = new TextBox();
 						((TextBox)ctrl).PasswordChar = '*';
 						if(!NameByValue)
-						{
-							string s = dsc[i].Value;
-							((TextBox)ctrl).Text = s;
-						}
+							((TextBox)ctrl).Text = dsc[i].Value;
 						break;
 					case "bool":
 					case "boolean":

@@ -119,11 +119,10 @@ namespace Galvirel.Threading
 			// create the worker
 			AsyncCaller asyncer = new AsyncCaller(method, target, paramList);
 			// start the worked in it's own thread
-			Thread thread = asyncer.Thread;
 			// When autoStart is false, the caller must start Thread once. Starting it twice throws
 			// ThreadStateException.
 			if(autoStart)
-				thread.Start();
+				asyncer.Thread.Start();
 			return asyncer;
 		}
 

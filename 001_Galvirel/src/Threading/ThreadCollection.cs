@@ -120,7 +120,7 @@ namespace Galvirel.Threading
 		/// <param name="index">start index</param>
 		public void CopyTo( Thread[] array, int index ) 
 		{
-			( (ICollection) List ).CopyTo ( array, index );
+			List.CopyTo ( array, index );
 		}
 
 		/// <summary>
@@ -182,7 +182,7 @@ namespace Galvirel.Threading
 			{
 				// Enumerates the collection's underlying list, so changing the collection during
 				// enumeration makes the next MoveNext throw.
-				this.temp =  ( (System.Collections.IEnumerable ) ( mappings ) );
+				this.temp = mappings;
 				this.baseEnumerator = temp.GetEnumerator();
 			}
 

@@ -818,7 +818,6 @@ namespace AllaFen.Applications.BlackAlarmClock2
                     // Any failure in the time client is reported in a warning box and not
                     // rethrown. Because this runs from the timer, the box can appear during a
                     // timer tick.
-                    long ticks = System.DateTime.Now.Ticks;
                     TimeSync.NTPClient myClient = new TimeSync.NTPClient("tick.usno.navy.mil");
                     myClient.Connect(true);
                 }
