@@ -497,13 +497,13 @@ namespace AllaFen.Applications.BlackAlarmClock2
 
         private void MediaPlayer_PlayStateChange(object sender, AxWMPLib._WMPOCXEvents_PlayStateChangeEvent e)
         {
-            // Only state 3 (playing) relabels the button to "Stop" and only state 1 (stopped)
-            // relabels it back to "Test". Every other state leaves the caption as it is.
-            if (e.newState == 3)
+            // Only playing relabels the button to "Stop" and only stopped relabels it back to
+            // "Test". Every other state leaves the caption as it is.
+            if (e.newState == (int)WMPLib.WMPPlayState.wmppsPlaying)
             {
                 cmdTestSndFile.Text = "Stop";
             }
-            else if (e.newState == 1)
+            else if (e.newState == (int)WMPLib.WMPPlayState.wmppsStopped)
             {
                 cmdTestSndFile.Text = "Test";
             }

@@ -568,9 +568,9 @@ namespace AllaFen.Applications.BlackAlarmClock2
                 ToggleViewImage();
                 // The current height is saved so expanding can return to it.
                 RestoreHeight = this.Height;
-                // 184 matches the form's MinimumSize height, the smallest allowed size, where only
-                // the clock and the Alarm Off row fit.
-                this.Height = 184;
+                // The form's MinimumSize height, the smallest allowed size, where only the clock and
+                // the Alarm Off row fit.
+                this.Height = this.MinimumSize.Height;
                 this.FormBorderStyle = FormBorderStyle.FixedSingle;
                 //store in XML config
                 Settings.SmallView = true;
